@@ -544,8 +544,8 @@ public class APIScript : MonoBehaviour {
 											"              {\"keyword\":\"KshrMsgiOS\",\"value\":\"\"},\r\n"+
 											"              {\"keyword\":\"KReminMsg\",\"value\":\"\"},\r\n"+
 											"              {\"keyword\":\"KBnrAdsSec\",\"value\":\"0\"},\r\n"+
-											"              {\"keyword\":\"KFbAppAndroidId\",\"value\":\"fb://page/0000000000000000\"},\r\n"+
-											"              {\"keyword\":\"KFbAppiOSId\",\"value\":\"fb://profile/0000000000000000\"},\r\n"+
+											"              {\"keyword\":\"KFbPlayId\",\"value\":\"fb://page/0000000000000000\"},\r\n"+
+											"              {\"keyword\":\"KFbiOSId\",\"value\":\"fb://profile/0000000000000000\"},\r\n"+
 											"              {\"keyword\":\"KHrdiOS\",\"value\":\"0\"},\r\n"+
 											"              {\"keyword\":\"KHrdAroid\",\"value\":\"0\"},\r\n"+
 											"              {\"keyword\":\"KViOS\",\"value\":\"1.0\"},\r\n"+
@@ -710,14 +710,14 @@ public class APIScript : MonoBehaviour {
 
 			string sharemsgiOS = DatabaseScript.GetData (DatabaseKey.KshrMsgiOS);
 			if (sharemsgiOS == string.Empty) {
-				sharemsgiOS = GetValue ("KshareMsgiOS", defaultKeyValue.data);
+				sharemsgiOS = GetValue ("KshrMsgiOS", defaultKeyValue.data);
 				DatabaseScript.SetData (DatabaseKey.KshrMsgiOS, sharemsgiOS, true);
 			}
 			PlayerManagment.shareMsgiOS = sharemsgiOS;
 
 			string localNoti = DatabaseScript.GetData (DatabaseKey.KReminMsg);
 			if (localNoti == string.Empty) {
-				localNoti = GetValue ("KLocalNotiLeaveMsg", defaultKeyValue.data);
+				localNoti = GetValue ("KReminMsg", defaultKeyValue.data);
 				DatabaseScript.SetData (DatabaseKey.KReminMsg, localNoti, true);
 			}
 			PlayerManagment.LocalNotiLeaveMsg = localNoti;
