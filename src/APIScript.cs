@@ -472,10 +472,9 @@ public class APIScript : MonoBehaviour {
 		/// </summary>
 		void ApiCallSaveInDB()
 		{
-			string responseData = HttpScript.Instance.Get (PlayerManagment.OurAPIGetLink);
-
 			try
 			{
+				string responseData = HttpScript.Instance.Get (PlayerManagment.OurAPIGetLink);
 				RootObjectAPIJsonResponse Insert = JsonUtility.FromJson<RootObjectAPIJsonResponse>(responseData);
 
 				// Saving happens only when the response reports status true; each keyword/value
@@ -505,7 +504,7 @@ public class APIScript : MonoBehaviour {
 			}
 			catch
 			{
-				// Any exception from parsing, saving or reading back, including an empty or
+				// Any exception from the request, parsing, saving or reading back, including an empty or
 				// malformed response, ends here, so startup always has a full set of values.
 				SetDefaultValue();
 			}
