@@ -889,6 +889,10 @@ public class APIScript : MonoBehaviour {
 			}
 
 		}
+		// As in GetDatabaseValue, a market entry with no interval leaves it empty until here.
+		if (PlayerManagment.InterstitialInterval == string.Empty) {
+			PlayerManagment.InterstitialInterval = "40";
+		}
 
 		//fb
 			string IsFbPriority = DatabaseScript.GetData (DatabaseKey.KIsFbPriority);
