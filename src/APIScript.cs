@@ -113,10 +113,10 @@ public class APIScript : MonoBehaviour {
 		if (!PlayerManagment.IsAPILoad) {
 			
 			// The install date doubles as the marker that the first-launch setup has run.
-			string AppInstalledTime = DatabaseScript.GetData (DatabaseKey.KAppInstalledDate);
+			string AppInstalledDate = DatabaseScript.GetData (DatabaseKey.KAppInstalledDate);
 			// An empty install date marks the first launch; both the daily date and the
 			// five-minute time are stamped now so later launches today skip the fetch.
-			if (AppInstalledTime == string.Empty) {
+			if (AppInstalledDate == string.Empty) {
 				// Offline on first launch, values come from the stored default JSON or the
 				// built-in newJson.
 				if (Application.internetReachability == NetworkReachability.NotReachable) {
@@ -250,10 +250,10 @@ public class APIScript : MonoBehaviour {
 			string lastAPICallTime = MarketLastApiTime;
 			// The stored value is DateTime.Now.Ticks written as a string, so it converts back to
 			// the same local time.
-			DateTime biekerTimeOld = new DateTime (Convert.ToInt64 (lastAPICallTime));
+			DateTime lastFetchTime = new DateTime (Convert.ToInt64 (lastAPICallTime));
 			// Elapsed seconds since the stored tick count; for example 301 seconds after the last
 			// fetch, the fetch runs again.
-			double totalSec = DateTime.Now.Subtract (biekerTimeOld).TotalSeconds;
+			double totalSec = DateTime.Now.Subtract (lastFetchTime).TotalSeconds;
 			double compare = Convert.ToDouble ("300");
 
 			// Five-minute throttle: for this branch the server is asked at most once every 300
@@ -686,12 +686,12 @@ public class APIScript : MonoBehaviour {
 			PlayerManagment.RemoveAdsPopupShowGamePlay = removeadsPop;
 
 
-			string isin = DatabaseScript.GetData (DatabaseKey.KInterSkipAfterLoad);
-			if (isin == string.Empty) {
-				isin = GetValue ("KInterSkipAfterLoad", defaultKeyValue.data);
-				DatabaseScript.SetData (DatabaseKey.KInterSkipAfterLoad, isin, true);
+			string interSkipAfterLoad = DatabaseScript.GetData (DatabaseKey.KInterSkipAfterLoad);
+			if (interSkipAfterLoad == string.Empty) {
+				interSkipAfterLoad = GetValue ("KInterSkipAfterLoad", defaultKeyValue.data);
+				DatabaseScript.SetData (DatabaseKey.KInterSkipAfterLoad, interSkipAfterLoad, true);
 			}
-			PlayerManagment.InterstitialSkipAfterLoad = isin;
+			PlayerManagment.InterstitialSkipAfterLoad = interSkipAfterLoad;
 
 			string pageinterdelay = DatabaseScript.GetData (DatabaseKey.KPageInterDelay);
 			if (pageinterdelay == string.Empty) {
@@ -722,20 +722,20 @@ public class APIScript : MonoBehaviour {
 			PlayerManagment.LocalNotiLeaveMsg = localNoti;
 
 
-			string bbnrAdSec = DatabaseScript.GetData (DatabaseKey.KBnrAdsSec);
-			if (bbnrAdSec == string.Empty) {
-				bbnrAdSec = GetValue ("KBnrAdsSec", defaultKeyValue.data);
-				DatabaseScript.SetData (DatabaseKey.KBnrAdsSec, bbnrAdSec, true);
+			string bannerAdsSec = DatabaseScript.GetData (DatabaseKey.KBnrAdsSec);
+			if (bannerAdsSec == string.Empty) {
+				bannerAdsSec = GetValue ("KBnrAdsSec", defaultKeyValue.data);
+				DatabaseScript.SetData (DatabaseKey.KBnrAdsSec, bannerAdsSec, true);
 			}
-			PlayerManagment.BannerAdsSec = bbnrAdSec;
+			PlayerManagment.BannerAdsSec = bannerAdsSec;
 
 
-			string fbiId = DatabaseScript.GetData (DatabaseKey.KFbiOSId);
-			if (fbiId == string.Empty) {
-				fbiId = GetValue ("KFbiOSId", defaultKeyValue.data);
-				DatabaseScript.SetData (DatabaseKey.KFbiOSId, fbiId, true);
+			string fbiOSId = DatabaseScript.GetData (DatabaseKey.KFbiOSId);
+			if (fbiOSId == string.Empty) {
+				fbiOSId = GetValue ("KFbiOSId", defaultKeyValue.data);
+				DatabaseScript.SetData (DatabaseKey.KFbiOSId, fbiOSId, true);
 			}
-			PlayerManagment.FbAppiOSId = fbiId;
+			PlayerManagment.FbAppiOSId = fbiOSId;
 
 			string fbAndroidId = DatabaseScript.GetData (DatabaseKey.KFbPlayId);
 			if (fbAndroidId == string.Empty) {
@@ -816,20 +816,20 @@ public class APIScript : MonoBehaviour {
 			}
 			PlayerManagment.InterstitialInterval = interValsec;
 
-			string updateValsec = DatabaseScript.GetData (DatabaseKey.KAdblockSec);
-			if (updateValsec == string.Empty) {
-				updateValsec = GetValue ("KAdblockSec", defaultKeyValue.data);
-				DatabaseScript.SetData (DatabaseKey.KAdblockSec, updateValsec, true);
+			string adblockSec = DatabaseScript.GetData (DatabaseKey.KAdblockSec);
+			if (adblockSec == string.Empty) {
+				adblockSec = GetValue ("KAdblockSec", defaultKeyValue.data);
+				DatabaseScript.SetData (DatabaseKey.KAdblockSec, adblockSec, true);
 			}
-			PlayerManagment.AdblockTimeInSec = updateValsec;
+			PlayerManagment.AdblockTimeInSec = adblockSec;
 
-			string isBannserShow = DatabaseScript.GetData (DatabaseKey.KIsBnrShow);
-			if (isBannserShow == string.Empty) {
-				isBannserShow = GetValue ("KIsBnrShow", defaultKeyValue.data);
-				DatabaseScript.SetData (DatabaseKey.KIsBnrShow, isBannserShow, true);
+			string isBannerShow = DatabaseScript.GetData (DatabaseKey.KIsBnrShow);
+			if (isBannerShow == string.Empty) {
+				isBannerShow = GetValue ("KIsBnrShow", defaultKeyValue.data);
+				DatabaseScript.SetData (DatabaseKey.KIsBnrShow, isBannerShow, true);
 			}
-		PlayerManagment.IsBannerShow = isBannserShow == string.Empty ? false
-				: Convert.ToBoolean (isBannserShow);
+		PlayerManagment.IsBannerShow = isBannerShow == string.Empty ? false
+				: Convert.ToBoolean (isBannerShow);
 
 		//market 
 		string MarketJson = DatabaseScript.GetData (DatabaseKey.KMarket);
