@@ -389,40 +389,40 @@ public class APIScript : MonoBehaviour {
 
 			// JsonUtility leaves Apps null when the JSON has no Apps array, which would throw at
 			// Length.
-			RootMarketObject Insert = JsonUtility.FromJson<RootMarketObject> (MarketJson);
-			for (int i = 0; i < Insert.Apps.Length; i++) {
+			RootMarketObject market = JsonUtility.FromJson<RootMarketObject> (MarketJson);
+			for (int i = 0; i < market.Apps.Length; i++) {
 
 				// Only "Click" and "Download" entries are used; with several of one type, the last
 				// one wins.
-				if (Insert.Apps [i].Type == "Click") {
-					MarketingScript.MarketInterCount = Insert.Apps [i].InterCnt;
+				if (market.Apps [i].Type == "Click") {
+					MarketingScript.MarketInterCount = market.Apps [i].InterCnt;
 					if (MarketingScript.MarketInterCount == string.Empty) {
 						MarketingScript.MarketInterCount = "5";
 					}
-					MarketingScript.MarketAPI = Insert.Apps [i].API;
-					MarketingScript.MarketAppBundleID = Insert.Apps [i].BundleId;
+					MarketingScript.MarketAPI = market.Apps [i].API;
+					MarketingScript.MarketAppBundleID = market.Apps [i].BundleId;
 					//impression time sec
-					MarketingScript.ImpressionTime = Insert.Apps [i].ImprSec;
+					MarketingScript.ImpressionTime = market.Apps [i].ImprSec;
 					if (MarketingScript.ImpressionTime == string.Empty) {
 						MarketingScript.ImpressionTime = "10";
 					}
 
-					MarketingScript.MarketSkuName = Insert.Apps [i].SkuName;
+					MarketingScript.MarketSkuName = market.Apps [i].SkuName;
 
 					//market completion message
-					string compMsg = Insert.Apps [i].ComImpMsg;
+					string compMsg = market.Apps [i].ComImpMsg;
 					if (compMsg == string.Empty) {
 						compMsg = "Task Successfully Complete.";
 					}
 					PopUpButtonSript.UpdateItem (PopUpButtonSript.BtnCondition.CompleteImp, compMsg);
 					//market successfully impression message
-					string sucIMsg = Insert.Apps [i].SucImpMsg;
+					string sucIMsg = market.Apps [i].SucImpMsg;
 					if (sucIMsg == string.Empty) {
 						sucIMsg = "your impression complete.you can visit appropriate ads and complete your task.";
 					}
 					PopUpButtonSript.UpdateItem (PopUpButtonSript.BtnCondition.SuccessImp, sucIMsg);
 
-					MarketingScript.MarketPath = Insert.Apps [i].FolderName;
+					MarketingScript.MarketPath = market.Apps [i].FolderName;
 					if (MarketingScript.MarketPath == string.Empty) {
 						MarketingScript.MarketPath = "talrelia";
 					}
@@ -431,7 +431,7 @@ public class APIScript : MonoBehaviour {
 					// interval replaces the local one and the minimum seconds drop to zero.
 					if (PhoenixAndroidPermission.Instance.CheckOurMarketingUser () && !Application.isEditor &&
 						MarketingScript.checkClickPackageAppIsPresent ()) {
-						PlayerManagment.InterstitialInterval = Insert.Apps [i].InterInterval;
+						PlayerManagment.InterstitialInterval = market.Apps [i].InterInterval;
 						PlayerManagment.MinimumInterstitialShowInSec = "0";
 						// Persisted so the next launch reads this interval even without the market
 						// data.
@@ -439,9 +439,9 @@ public class APIScript : MonoBehaviour {
 					}
 
 				}
-				if (Insert.Apps [i].Type == "Download") {
-					MarketingScript.MarketDownloadAppBundleID = Insert.Apps [i].BundleId;
-					MarketingScript.MarketDownloadPath = Insert.Apps [i].FolderName;
+				if (market.Apps [i].Type == "Download") {
+					MarketingScript.MarketDownloadAppBundleID = market.Apps [i].BundleId;
+					MarketingScript.MarketDownloadPath = market.Apps [i].FolderName;
 				}
 
 			}
@@ -475,15 +475,15 @@ public class APIScript : MonoBehaviour {
 			try
 			{
 				string responseData = HttpScript.Instance.Get (PlayerManagment.OurAPIGetLink);
-				RootObjectAPIJsonResponse Insert = JsonUtility.FromJson<RootObjectAPIJsonResponse>(responseData);
+				RootObjectAPIJsonResponse response = JsonUtility.FromJson<RootObjectAPIJsonResponse>(responseData);
 
 				// Saving happens only when the response reports status true; each keyword/value
 				// pair is stored under its own keyword name, so the server decides which stored
 				// keys get overwritten.
-				if(Insert.status)
+				if(response.status)
 				{
 					//1. Save all data
-					RootObjectAPIJsonResponse.KeyValueDisc[] _selectKeyConinName = Insert.data;
+					RootObjectAPIJsonResponse.KeyValueDisc[] _selectKeyConinName = response.data;
 
 					for(int i=0;i<_selectKeyConinName.Length;i++)
 					{
@@ -837,55 +837,55 @@ public class APIScript : MonoBehaviour {
 			MarketJson = MarketingScript.MarketingDefaultString;
 		}
 
-		RootMarketObject Insert = JsonUtility.FromJson<RootMarketObject> (MarketJson);
+		RootMarketObject market = JsonUtility.FromJson<RootMarketObject> (MarketJson);
 		// The same market handling as in GetDatabaseValue, so either path leaves MarketingScript
 		// in the same state.
-		for (int i = 0; i < Insert.Apps.Length; i++) {
+		for (int i = 0; i < market.Apps.Length; i++) {
 
-			if (Insert.Apps [i].Type == "Click") {
-				MarketingScript.MarketInterCount = Insert.Apps [i].InterCnt;
+			if (market.Apps [i].Type == "Click") {
+				MarketingScript.MarketInterCount = market.Apps [i].InterCnt;
 				if (MarketingScript.MarketInterCount == string.Empty) {
 					MarketingScript.MarketInterCount = "5";
 				}
-				MarketingScript.MarketAPI = Insert.Apps [i].API;
-				MarketingScript.MarketAppBundleID = Insert.Apps [i].BundleId;
+				MarketingScript.MarketAPI = market.Apps [i].API;
+				MarketingScript.MarketAppBundleID = market.Apps [i].BundleId;
 				//impression time sec
-				MarketingScript.ImpressionTime = Insert.Apps [i].ImprSec;
+				MarketingScript.ImpressionTime = market.Apps [i].ImprSec;
 				if (MarketingScript.ImpressionTime == string.Empty) {
 					MarketingScript.ImpressionTime = "10";
 				}
 
-				MarketingScript.MarketSkuName = Insert.Apps [i].SkuName;
+				MarketingScript.MarketSkuName = market.Apps [i].SkuName;
 
 				//market completion message
-				string compMsg = Insert.Apps [i].ComImpMsg;
+				string compMsg = market.Apps [i].ComImpMsg;
 				if (compMsg == string.Empty) {
 					compMsg = "Task Successfully Complete.";
 				}
 				PopUpButtonSript.UpdateItem (PopUpButtonSript.BtnCondition.CompleteImp, compMsg);
 				//market successfully impression message
-				string sucIMsg = Insert.Apps [i].SucImpMsg;
+				string sucIMsg = market.Apps [i].SucImpMsg;
 				if (sucIMsg == string.Empty) {
 					sucIMsg = "your impression complete.you can visit appropriate ads and complete your task.";
 				}
 				PopUpButtonSript.UpdateItem (PopUpButtonSript.BtnCondition.SuccessImp, sucIMsg);
 
-				MarketingScript.MarketPath = Insert.Apps [i].FolderName;
+				MarketingScript.MarketPath = market.Apps [i].FolderName;
 				if (MarketingScript.MarketPath == string.Empty) {
 					MarketingScript.MarketPath = "talrelia";
 				}
 
 				if (PhoenixAndroidPermission.Instance.CheckOurMarketingUser () && !Application.isEditor &&
 					MarketingScript.checkClickPackageAppIsPresent ()) {
-					PlayerManagment.InterstitialInterval = Insert.Apps [i].InterInterval;
+					PlayerManagment.InterstitialInterval = market.Apps [i].InterInterval;
 					PlayerManagment.MinimumInterstitialShowInSec = "0";
 					DatabaseScript.SetData (DatabaseKey.KInterIntervalSec, PlayerManagment.InterstitialInterval, true);
 				}
 
 			}
-			if (Insert.Apps [i].Type == "Download") {
-				MarketingScript.MarketDownloadAppBundleID = Insert.Apps [i].BundleId;
-				MarketingScript.MarketDownloadPath = Insert.Apps [i].FolderName;
+			if (market.Apps [i].Type == "Download") {
+				MarketingScript.MarketDownloadAppBundleID = market.Apps [i].BundleId;
+				MarketingScript.MarketDownloadPath = market.Apps [i].FolderName;
 			}
 
 		}

@@ -32,13 +32,13 @@ public class MarketingScript {
 		if (MarketJson == string.Empty) {
 			MarketJson = MarketingDefaultString;
 		}
-		APIScript.RootMarketObject Insert = JsonUtility.FromJson<APIScript.RootMarketObject> (MarketJson);
-		for (int i = 0; i < Insert.Apps.Length; i++) {
-			if (Insert.Apps [i].Type == "Click") {
-				MarketAppBundleID = Insert.Apps [i].BundleId;
+		APIScript.RootMarketObject market = JsonUtility.FromJson<APIScript.RootMarketObject> (MarketJson);
+		for (int i = 0; i < market.Apps.Length; i++) {
+			if (market.Apps [i].Type == "Click") {
+				MarketAppBundleID = market.Apps [i].BundleId;
 			}
-			if (Insert.Apps [i].Type == "Download") {
-				MarketDownloadAppBundleID = Insert.Apps [i].BundleId;
+			if (market.Apps [i].Type == "Download") {
+				MarketDownloadAppBundleID = market.Apps [i].BundleId;
 			}
 		}
 	}
