@@ -216,7 +216,7 @@ public class APIScript : MonoBehaviour {
 			}
 
 			// The screen is kept awake for the rest of the session.
-			Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+			Screen.sleepTimeout = SleepTimeout.NeverSleep;
 			PhoenixNotification.Instance.SetWeeklyNotification (true);
 			VersionUpdater.Instance.CheckUpdateAvailable ();
 
@@ -247,18 +247,16 @@ public class APIScript : MonoBehaviour {
 			ApiCallSaveInDB ();
 			DatabaseScript.SetData (DatabaseKey.KMApiLastTime, DateTime.Now.Ticks.ToString (), true);
 		} else {
-			string lastAPICallTime = MarketLastApiTime;
 			// The stored value is DateTime.Now.Ticks written as a string, so it converts back to
 			// the same local time.
-			DateTime lastFetchTime = new DateTime (Convert.ToInt64 (lastAPICallTime));
+			DateTime lastFetchTime = new DateTime (Convert.ToInt64 (MarketLastApiTime));
 			// Elapsed seconds since the stored tick count; for example 301 seconds after the last
 			// fetch, the fetch runs again.
 			double totalSec = DateTime.Now.Subtract (lastFetchTime).TotalSeconds;
-			double compare = Convert.ToDouble ("300");
 
 			// Five-minute throttle: for this branch the server is asked at most once every 300
 			// seconds, and between fetches the stored values are used.
-			if (totalSec >= compare) {
+			if (totalSec >= 300) {
 				ApiCallSaveInDB ();
 				DatabaseScript.SetData (DatabaseKey.KMApiLastTime, DateTime.Now.Ticks.ToString (), true);
 			} else {
@@ -483,11 +481,9 @@ public class APIScript : MonoBehaviour {
 				if(response.status)
 				{
 					//1. Save all data
-					RootObjectAPIJsonResponse.KeyValueDisc[] _selectKeyConinName = response.data;
-
-					for(int i=0;i<_selectKeyConinName.Length;i++)
+					for(int i=0;i<response.data.Length;i++)
 					{
-						DatabaseScript.SetDataWithoutKey (_selectKeyConinName [i].keyword, _selectKeyConinName [i].value, true);
+						DatabaseScript.SetDataWithoutKey (response.data [i].keyword, response.data [i].value, true);
 					}
 
 				// The whole raw response is kept under KDefaultDB, so SetDefaultValue later reads
@@ -934,7 +930,7 @@ public class APIScript : MonoBehaviour {
 			// Duplicate keywords are allowed; only the first one counts.
 			List<RootObjectAPIJsonResponse.KeyValueDisc> listval = data.Where(a => a.keyword == key).ToList ();
 			if (listval.Count () > 0) {
-				val = listval.ToList ().First ().value.ToString ();
+				val = listval.First ().value.ToString ();
 
 			}
 			return val;
